@@ -5,6 +5,11 @@ namespace mp3
 {
     public class clsMP3
     {
+        static clsMP3()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);  //.NET 需注册后才有 GB2312
+        }
+
         public byte[] getLast128(string FileName)
         {
             FileStream mp3fs = new FileStream(FileName, FileMode.Open, FileAccess.Read);
@@ -97,9 +102,7 @@ namespace mp3
             number = 0;
 
             byte[] buffer5 = new byte[28];
-            // Only 25 bytes are copied into the 28-byte buffer, so its last 3 bytes stay zero and
-            // the comment always ends by byte 121 of the block.
-            for (int j = location; j < location + 25; j++)
+            for (int j = location; j < location + 28; j++)
             {
 
                 buffer5[number] = Info[j];
@@ -109,9 +112,9 @@ namespace mp3
             location = about;
             mp3.Comment = byteToString(buffer5);
           
-            mp3.reserved1 = ((char)Info[about = (about+1)]);
-            mp3.reserved2 = ((char)Info[about = (about+1)]);
-            mp3.reserved3 = ((char)Info[about = (about + 1)]);
+            mp3.reserved1 = ((char)Info[about++]);
+            mp3.reserved2 = ((char)Info[about++]);
+            mp3.reserved3 = ((char)Info[about++]);
             return mp3;
         }
 
