@@ -12,7 +12,7 @@ namespace mp3
 
         public byte[] getLast128(string FileName)
         {
-            FileStream mp3fs = new FileStream(FileName, FileMode.Open, FileAccess.Read);
+            using FileStream mp3fs = new FileStream(FileName, FileMode.Open, FileAccess.Read);
             FileStream fs = mp3fs;
             // Seeking 128 bytes back from the end throws for files shorter than 128 bytes.
             fs.Seek(-128L, SeekOrigin.End);
