@@ -12,13 +12,11 @@ namespace mp3
 
         public byte[] getLast128(string FileName)
         {
-            using FileStream mp3fs = new FileStream(FileName, FileMode.Open, FileAccess.Read);
-            FileStream fs = mp3fs;
+            using FileStream fs = new FileStream(FileName, FileMode.Open, FileAccess.Read);
             // Seeking 128 bytes back from the end throws for files shorter than 128 bytes.
             fs.Seek(-128L, SeekOrigin.End);
             byte[] Info = new byte[128];
             fs.Read(Info, 0, 128);
-            mp3fs.Close();
             fs.Close();  //得到文件最后128字节的内容
             return Info;
         }
